@@ -76,8 +76,12 @@ public class GameController : MonoBehaviour
                 return;
         }
 
+        // The old board is hidden at once, so it runs no more frames before it is destroyed.
         if (board != null)
+        {
+            board.gameObject.SetActive(false);
             Destroy(board.gameObject);
+        }
 
         ClearBlades();
         Helpers.SetCurrentMode(mode);
