@@ -46,9 +46,10 @@ namespace UnityEngine
             Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
             GameObject copy = original.Copy(copies);
 
-            foreach (KeyValuePair<Object, Object> pair in copies)
+            // Only components carry fields to copy; the game objects were made by Copy.
+            foreach (KeyValuePair<Object, Object> pair in copies.Where(p => p.Key is Component))
             {
-                for (Type t = pair.Key.GetType(); pair.Key is Component && t != typeof(Object); t = t.BaseType)
+                for (Type t = pair.Key.GetType(); t != typeof(Object); t = t.BaseType)
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
