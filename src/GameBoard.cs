@@ -59,8 +59,7 @@ public abstract class GameBoard : MonoBehaviour
         {
             _verts = value;
 
-            // The outline adds its closing point to the list it is handed, so it gets a copy.
-            _outline.vertices = new List<Vector3>(value);
+            _outline.vertices = value;
             _fill.vertices = value;
             _fill.Draw(true);
         }

@@ -80,8 +80,8 @@ public class ProgressController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector2 p = Vector2.zero;
-        p.x = -(size.x) / 2f + size.x * img.fillAmount;
+        Vector2 p = _transform.position;
+        p.x += -(size.x) / 2f + size.x * img.fillAmount;
         p.y = _transform.position.y + size.y / 2f;
         effect.transform.position = p;
 

@@ -256,7 +256,7 @@ public class Slicer : MonoBehaviour {
             ZoomOut();
         }
 
-        if (downTime < TAP_TIME) {
+        if (!isMoved && downTime < TAP_TIME) {
             Tap ();
         }
         

@@ -59,9 +59,10 @@ public class StrokePolygon : MonoBehaviour
 
 		set
 		{
-			// The stored copy never gets the closing vertex; only the list handed in gains it, so
-			// the caller's list is changed when loop is set.
+			// The stored copy never gets the closing vertex; only the drawn copy gains it, so the
+			// caller's list is left as it is.
 			_vertices = new List<Vector3>(value);
+			value = new List<Vector3>(value);
 
 			if (loop && _vertices.Count > 0)
 			{
@@ -70,8 +71,8 @@ public class StrokePolygon : MonoBehaviour
 
 			if (line != null)
 			{
-				// Positions come from the caller's list, which holds the closing point, so a
-				// looped square draws 5 positions while vertices keeps 4.
+				// Positions come from the drawn copy, which holds the closing point, so a looped
+				// square draws 5 positions while vertices keeps 4.
 				line.positionCount = value.Count;
 				line.SetPositions(value.ToArray());
 			}
