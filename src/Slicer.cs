@@ -31,7 +31,7 @@ public class Slicer : MonoBehaviour {
     [SerializeField]
     private Material bladeMaterial;
 
-    private bool rateAllow = true;
+    private bool rotateAllow = true;
 
     [SerializeField]
     private GameObject rotationGuide;
@@ -344,14 +344,14 @@ public class Slicer : MonoBehaviour {
         _transform.Rotate(new Vector3(0,0,rot));
 
         // Rotation is random unless RotateNotAllow blocks it or AlwaysRotate forces it.
-        canRotate = ((Random.Range(0, 2) == 1) && rateAllow) || mustRotate;
+        canRotate = ((Random.Range(0, 2) == 1) && rotateAllow) || mustRotate;
         rotationGuide.SetActive(canRotate);
     }
 
     public void RotateNotAllow()
     {
         canRotate = false;
-        rateAllow = false;
+        rotateAllow = false;
         rotationGuide.SetActive(false);
     }
 
@@ -359,7 +359,7 @@ public class Slicer : MonoBehaviour {
     {
         canRotate = true;
         mustRotate = true;
-        rateAllow = true;
+        rotateAllow = true;
 
         rotationGuide.SetActive(true);
     }
