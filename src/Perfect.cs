@@ -32,24 +32,24 @@ public class Perfect : GameBoard {
 
         // The board is a square whose side is the smaller of 56% of screen height and 95% of
         // screen width, e.g. 10x18 units gives min(10.08, 9.5) = 9.5.
-        float temp = ScreenSize.y * 0.56f;
-        float temp2 = ScreenSize.x * 0.95f;
+        float boardHeight = ScreenSize.y * 0.56f;
+        float boardWidth = ScreenSize.x * 0.95f;
 
-        if (temp < temp2)
+        if (boardHeight < boardWidth)
         {
-            temp2 = temp;
+            boardWidth = boardHeight;
         }
-        else if (temp2 < temp)
+        else if (boardWidth < boardHeight)
         {
-            temp = temp2;
+            boardHeight = boardWidth;
         }
 
         verts = new List<Vector3>(new Vector3[]
             {
-                new Vector3(-temp2/2f, -temp/2f,_transform.position.z),
-                new Vector3(-temp2/2f, +temp/2f,_transform.position.z),
-                new Vector3(+temp2/2f, +temp/2f,_transform.position.z),
-                new Vector3(temp2/2f, -temp/2f,_transform.position.z),
+                new Vector3(-boardWidth/2f, -boardHeight/2f,_transform.position.z),
+                new Vector3(-boardWidth/2f, +boardHeight/2f,_transform.position.z),
+                new Vector3(+boardWidth/2f, +boardHeight/2f,_transform.position.z),
+                new Vector3(boardWidth/2f, -boardHeight/2f,_transform.position.z),
             }
         );
         _backAlpha.vertices = verts;

@@ -24,20 +24,20 @@ public class Twin : GameBoard
 			ball.transform.localPosition = Vector3.zero;
 			ball.BeginMove(ballSpeed);
 		}
-		float boardWidth = ScreenSize.y * 0.560f;
-		float boardHeight = ScreenSize.x * 0.95f;
+		float boardHeight = ScreenSize.y * 0.560f;
+		float boardWidth = ScreenSize.x * 0.95f;
 
-		if (boardWidth < boardHeight)
-			boardHeight = boardWidth;
-		else if (boardHeight < boardWidth)
+		if (boardHeight < boardWidth)
 			boardWidth = boardHeight;
+		else if (boardWidth < boardHeight)
+			boardHeight = boardWidth;
 
 		verts = new List<Vector3>(
 			new Vector3[]{
-				new Vector3(-boardHeight/2,-boardWidth/2, _transform.position.z),
-				new Vector3(-boardHeight/2, boardWidth/2, _transform.position.z),
-				new Vector3( boardHeight/2, boardWidth/2, _transform.position.z),
-				new Vector3( boardHeight/2,-boardWidth/2, _transform.position.z)
+				new Vector3(-boardWidth/2,-boardHeight/2, _transform.position.z),
+				new Vector3(-boardWidth/2, boardHeight/2, _transform.position.z),
+				new Vector3( boardWidth/2, boardHeight/2, _transform.position.z),
+				new Vector3( boardWidth/2,-boardHeight/2, _transform.position.z)
 			}
 		);
 
