@@ -12,15 +12,15 @@ public class Scaler : MonoBehaviour
         // Reset to unit scale first so the measured bounds are the sprite's native size.
         transform.localScale = new Vector2(1f, 1f);
 
-        Vector2 xa = GetComponent<SpriteRenderer>().bounds.size;
+        Vector2 spriteSize = GetComponent<SpriteRenderer>().bounds.size;
         Vector2 cameraSize = Vector2.zero;
 
         cameraSize.y = Camera.main.orthographicSize * 2f;
         cameraSize.x = Camera.main.aspect * cameraSize.y;
 
-        Vector2 ax = new Vector2(cameraSize.x / xa.x, cameraSize.y / xa.y);
+        Vector2 scale = new Vector2(cameraSize.x / spriteSize.x, cameraSize.y / spriteSize.y);
 
-        transform.localScale = ax;
+        transform.localScale = scale;
     }
 
     // Update is called once per frame
