@@ -94,7 +94,7 @@ public class ProgressController : MonoBehaviour
         float offset = dir;
         offset *= Time.deltaTime * speed;
 
-        img.fillAmount = img.fillAmount += offset;
+        img.fillAmount += offset;
 
         // Overshoot is snapped back to the exact target.
         if (img.fillAmount >= progress && dir == 1 || img.fillAmount <= progress && dir == -1)

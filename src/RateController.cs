@@ -21,8 +21,6 @@ public class RateController : MonoBehaviour
     void Start()
     {
         panel.SetActive(false);
-        
-        string name = this.gameObject.name;
     }
 
     

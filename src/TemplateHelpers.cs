@@ -95,7 +95,7 @@ public class TemplateHelpers
 		// Sound defaults to on when nothing is stored; any stored value other than 1 means off.
 		int value = PlayerPrefs.GetInt(SOUND_KEY, 1);
 
-		return (value == 1) ? true : false;
+		return value == 1;
 	}
 
 	public static void SetSoundState(bool isOn)

@@ -275,7 +275,6 @@ public class Triplet : GameBoard
 	{
 		GameObject g = new GameObject();
 		g.transform.parent = _transform;
-		ArcadeSlicerGenerator gen = g.AddComponent<ArcadeSlicerGenerator>();
-		return gen;
+		return g.AddComponent<ArcadeSlicerGenerator>();
 	}
 }

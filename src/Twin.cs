@@ -271,7 +271,6 @@ public class Twin : GameBoard
 	{
 		GameObject g = new GameObject();
 		g.transform.parent = _transform;
-		ArcadeSlicerGenerator gen = g.AddComponent<ArcadeSlicerGenerator>();
-		return gen;
+		return g.AddComponent<ArcadeSlicerGenerator>();
 	}
 }
